@@ -227,7 +227,7 @@ namespace FaceDetect
                             break;
                     }
                 }
-
+                ret = true;
              }
              catch(Exception ex)
             {

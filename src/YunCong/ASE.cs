@@ -9,7 +9,7 @@ namespace FaceDetect.YunCong
     /// <summary>
     /// AES对称加密
     /// </summary>
-    public class ASE
+    public class AesHelper
     {
 
         private static string temp = "";

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Web;
-using FaceDetect.DataModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -21,7 +20,7 @@ namespace FaceDetect.YunCong
         /// Returns true only when a response body was read into strResult; on any exception
         /// strResult is left untouched and strError gets the full exception text.
         /// </summary>
-        public static bool PostHttpsRequest(string url, NameValueCollection parameters, ref string strResult, ref string strError)
+        public static bool PostHttpsRequest(string url, NameValueCollection parameters, ref string strResult, ref string strError, NameValueCollection headers = null)
         {
             bool bReult = false;
             WebResponse myResponse = null;
@@ -39,6 +38,10 @@ namespace FaceDetect.YunCong
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Referer = url;
+                if (headers != null)
+                {
+                    request.Headers.Add(headers);
+                }
 
                 // A proxy is set only when FaceConfig.gWebProxy is non-null; otherwise the request
                 // keeps its default proxy.
@@ -73,6 +76,7 @@ namespace FaceDetect.YunCong
                 Stream stream = myResponse.GetResponseStream();
                 StreamReader sr = new StreamReader(stream);
                 strResult = sr.ReadToEnd();
+                myResponse.Close();
 
                 bReult = true;
             }
@@ -125,6 +129,7 @@ namespace FaceDetect.YunCong
                 Stream stream = myResponse.GetResponseStream();
                 StreamReader sr = new StreamReader(stream);
                 strResult = sr.ReadToEnd();
+                myResponse.Close();
 
                 bReult = true;
             }

@@ -4,7 +4,7 @@ using System.Text;
 using System.Security.Cryptography;
 namespace FaceDetect.YunCong
 {
-    class sha1
+    class Sha1Helper
     {
           public static string SHA1(string content)
           {
