@@ -164,9 +164,9 @@ namespace FaceDetect.Tests
             Assert.Equal(face, persons[0].base64Str);
         }
 
+        // Service 1, the shipped config's, is covered by CompareFace_SamePictureMatches_OtherScoresLower.
         [Theory]
         [InlineData(0)]
-        [InlineData(1)]
         [InlineData(2)]
         [InlineData(3)]
         [InlineData(4)]
@@ -206,9 +206,9 @@ namespace FaceDetect.Tests
             Assert.False(bSame);
         }
 
+        // Service 4, the shipped config's, is covered by the enrol and find job tests.
         [Theory]
         [InlineData(3)]
-        [InlineData(4)]
         [InlineData(5)]
         public void EnrolAndSearch_EachService(int service)
         {
