@@ -223,6 +223,7 @@ namespace FaceDetect
                             ShangTangLocalAddress = x.InnerText;
                             break;
                         case "ShangLocalFindPersons":
+                        case "ShangTangLocalFindPersons":
                             ShangTangLocalFindPersons = x.InnerText;
                             break;
                     }

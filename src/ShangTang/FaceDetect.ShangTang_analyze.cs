@@ -150,38 +150,46 @@ namespace FaceDetect.ShangTang
             // the first part falls in the preamble.
             byte[] beginBoundary = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
             System.IO.Stream requestStream = webRequest.GetRequestStream();
-
-            string formdataTemplate = "Content-Disposition: form-data; name=\"{0}\"\r\nContent-Type: text/plain; charset=UTF-8\r\nContent-Transfer-Encoding: 8bit\r\n\r\n{1}";
-            //写入文本 
-            foreach (string key in collection.Keys)
+            try
             {
-                requestStream.Write(beginBoundary, 0, beginBoundary.Length);
-                var formitem = string.Format(formdataTemplate, key, collection[key]);
-                var formitembytes = System.Text.Encoding.UTF8.GetBytes(formitem);
-                requestStream.Write(formitembytes, 0, formitembytes.Length);
+                string formdataTemplate = "Content-Disposition: form-data; name=\"{0}\"\r\nContent-Type: text/plain; charset=UTF-8\r\nContent-Transfer-Encoding: 8bit\r\n\r\n{1}";
+                //写入文本 
+                foreach (string key in collection.Keys)
+                {
+                    requestStream.Write(beginBoundary, 0, beginBoundary.Length);
+                    var formitem = string.Format(formdataTemplate, key, collection[key]);
+                    var formitembytes = System.Text.Encoding.UTF8.GetBytes(formitem);
+                    requestStream.Write(formitembytes, 0, formitembytes.Length);
+                }
+
+                formdataTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"name\"\r\nContent-Type: \"application/octet-stream\"\r\nContent-Transfer-Encoding: binary\r\n\r\n";
+
+                //写入文件 
+                foreach (string key in collectionFile.Keys)
+                {
+                    requestStream.Write(beginBoundary, 0, beginBoundary.Length);
+                    var formitem = string.Format(formdataTemplate, key);
+                    var formitembytes = System.Text.Encoding.UTF8.GetBytes(formitem);
+                    requestStream.Write(formitembytes, 0, formitembytes.Length);
+                    // File values are Base64-decoded into raw bytes. A value that is not Base64 throws
+                    // FormatException while the request is half written, and the request is aborted.
+                    var formitembytes2 = Convert.FromBase64String(collectionFile[key]);
+                    requestStream.Write(formitembytes2, 0, formitembytes2.Length);
+                }
+
+                //写入最后的结束边界符
+                byte[] endBoundary = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+                // The closing boundary carries two trailing dashes, which mark the end of the body for
+                // the server.
+                requestStream.Write(endBoundary, 0, endBoundary.Length);
+                requestStream.Close();
             }
-
-            formdataTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"name\"\r\nContent-Type: \"application/octet-stream\"\r\nContent-Transfer-Encoding: binary\r\n\r\n";
-
-            //写入文件 
-            foreach (string key in collectionFile.Keys)
+            catch
             {
-                requestStream.Write(beginBoundary, 0, beginBoundary.Length);
-                var formitem = string.Format(formdataTemplate, key);
-                var formitembytes = System.Text.Encoding.UTF8.GetBytes(formitem);
-                requestStream.Write(formitembytes, 0, formitembytes.Length);
-                // File values are Base64-decoded into raw bytes. A value that is not Base64 throws
-                // FormatException while the request is half written.
-                var formitembytes2 = Convert.FromBase64String(collectionFile[key]);
-                requestStream.Write(formitembytes2, 0, formitembytes2.Length);
+                // 写入失败时中止请求，释放请求流与连接
+                webRequest.Abort();
+                throw;
             }
-
-            //写入最后的结束边界符
-            byte[] endBoundary = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
-            // The closing boundary carries two trailing dashes, which mark the end of the body for
-            // the server.
-            requestStream.Write(endBoundary, 0, endBoundary.Length);
-            requestStream.Close();
 
             // GetResponse throws WebException on an error status, so error replies never reach the
             // JSON parsing in the callers.

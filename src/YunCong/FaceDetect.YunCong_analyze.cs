@@ -25,7 +25,7 @@ namespace FaceDetect.YunCong
         {
             // Decodes any format Bitmap can read and re-encodes it as JPEG, so the Base64 result
             // is always JPEG data whatever the input file type.
-            Bitmap bmp1 = new Bitmap(path);
+            using (Bitmap bmp1 = new Bitmap(path))
             using (MemoryStream ms = new MemoryStream())
             {
                 bmp1.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
