@@ -12,8 +12,6 @@ namespace FaceDetect.YunCong
     public class AesHelper
     {
 
-        private static string temp = "";
-
         /// <summary>
         /// AES的加密算法
         /// </summary>
@@ -55,8 +53,7 @@ namespace FaceDetect.YunCong
         public static byte[] Func_AES128DeCode(string content, string key)
         {
            
-            byte[] keyArray1 = Convert.FromBase64String(content);
-            temp = BitConverter.ToString(keyArray1);
+            byte[] contentArray = Convert.FromBase64String(content);
             byte[] keyArray = Encoding.UTF8.GetBytes(key);
             var rDel = new RijndaelManaged();
             rDel.Key = keyArray;
@@ -64,7 +61,7 @@ namespace FaceDetect.YunCong
             rDel.Padding = PaddingMode.None;
             rDel.IV = keyArray;
             var cTransform = rDel.CreateDecryptor();
-            var resultArray = cTransform.TransformFinalBlock(keyArray1, 0, keyArray1.Length);
+            var resultArray = cTransform.TransformFinalBlock(contentArray, 0, contentArray.Length);
 
             return resultArray;
         }
@@ -130,8 +127,6 @@ namespace FaceDetect.YunCong
             try
             {
                 byte[] inputByteArray = Convert.FromBase64String(showText);
-
-                string temp = BitConverter.ToString(inputByteArray).Replace("-", ""); ;
 
                 var encryptor = System.Security.Cryptography.Rijndael.Create();
 
