@@ -20,7 +20,7 @@ namespace FaceDetect.ShangTang
         public bool CheckFace(
             string id,
             string name,
-            string imgPath,
+            string picBase64,
             ref int scores,
             ref string errMsg
             )
@@ -34,10 +34,9 @@ namespace FaceDetect.ShangTang
             };
             NameValueCollection collection2 = new NameValueCollection()
             {
-                {"image_file" ,imgPath},
+                {"image_file" ,picBase64},
             };
-            // The image is sent as a file part, so imgPath must hold Base64 text, not a file path;
-            // PostUrl decodes it back to bytes.
+            // The image is sent as a file part; PostUrl decodes the Base64 text back to bytes.
             string resultJson = PostUrl(FaceConfig.ShangHttpAddress, collection, collection2);
             JObject jobj = (JObject)JsonConvert.DeserializeObject(resultJson);
             if (jobj != null)
@@ -69,8 +68,8 @@ namespace FaceDetect.ShangTang
         /// 比较人脸
         /// </summary>
         public bool CompareFace(
-            string strImaA,
-            string strImaB,
+            string strImageA,
+            string strImageB,
             ref int scores,
             ref string errMsg
             )
@@ -81,8 +80,8 @@ namespace FaceDetect.ShangTang
             NameValueCollection collection = new NameValueCollection();
             NameValueCollection collection2 = new NameValueCollection()
             {
-                { "first_image_file" ,strImaA},
-                { "second_image_file" ,strImaB},
+                { "first_image_file" ,strImageA},
+                { "second_image_file" ,strImageB},
             };
 
             string resultJson = PostUrl(FaceConfig.ShangHttpCompareAddress, collection, collection2);
@@ -117,8 +116,8 @@ namespace FaceDetect.ShangTang
             webRequest = WebRequest.Create(url) as HttpWebRequest;
             webRequest.ProtocolVersion = HttpVersion.Version11;
             ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls
-                | (System.Net.SecurityProtocolType)768
-                | (System.Net.SecurityProtocolType)3072;
+                | System.Net.SecurityProtocolType.Tls11
+                | System.Net.SecurityProtocolType.Tls12;
 
             webRequest.KeepAlive = false;
             ServicePointManager.CheckCertificateRevocationList = false;

@@ -60,7 +60,7 @@ namespace FaceDetect.YunCong
             {
                 return result;
             }
-            return YunZhiYan.ComareFaceReult(sResult, ref scores, ref errMsg);
+            return YunZhiYan.CompareFaceResult(sResult, ref scores, ref errMsg);
         }
         #endregion 云智眼比对
 
@@ -197,7 +197,7 @@ namespace FaceDetect.YunCong
         public bool YC_CheckFace(
             string id,
             string name,
-            string imgPath,
+            string picBase64,
             ref int scores,
             ref string errMsg
             )
@@ -208,10 +208,9 @@ namespace FaceDetect.YunCong
 
             //这里需要传递最原始的脸的图片的base64字符串
 
-            string imageNew = imgPath;
             // Keys match the checkFace properties; the values are inserted exactly as given.
             string strJson = "{\"busFlowId\":\"" + currentDateTime + "\",\"cId\":\"" + id + "\"," +
-                "\"cName\":\"" + name + "\",\"img\":\"" + imageNew + "\"}";
+                "\"cName\":\"" + name + "\",\"img\":\"" + picBase64 + "\"}";
 
             string resultJson = "";
             result = PostHttp(FaceConfig.YunHttpAddress, strJson, ref resultJson, ref errMsg);

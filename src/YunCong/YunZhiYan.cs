@@ -22,7 +22,7 @@ namespace FaceDetect.YunCong
         /// </summary>
         public static bool PostHttpsRequest(string url, NameValueCollection parameters, ref string strResult, ref string strError, NameValueCollection headers = null)
         {
-            bool bReult = false;
+            bool bResult = false;
             WebResponse myResponse = null;
 
             try
@@ -72,13 +72,13 @@ namespace FaceDetect.YunCong
 
                 // A non-success status code throws here and is reported through strError like any
                 // other failure.
-                myResponse = request.GetResponse() as HttpWebResponse;
+                myResponse = request.GetResponse();
                 Stream stream = myResponse.GetResponseStream();
                 StreamReader sr = new StreamReader(stream);
                 strResult = sr.ReadToEnd();
                 myResponse.Close();
 
-                bReult = true;
+                bResult = true;
             }
             catch (System.Exception ex)
             {
@@ -91,12 +91,12 @@ namespace FaceDetect.YunCong
                 }
             }
 
-            return bReult;
+            return bResult;
         }
 
         public static bool PostHttpsRequestJson(string url, string parameters, ref string strResult,ref string strError)
         {
-            bool bReult = false;
+            bool bResult = false;
             WebResponse myResponse = null;
 
             try
@@ -125,13 +125,13 @@ namespace FaceDetect.YunCong
                     writer.Close();
                 }
 
-                myResponse = request.GetResponse() as HttpWebResponse;
+                myResponse = request.GetResponse();
                 Stream stream = myResponse.GetResponseStream();
                 StreamReader sr = new StreamReader(stream);
                 strResult = sr.ReadToEnd();
                 myResponse.Close();
 
-                bReult = true;
+                bResult = true;
             }
             catch (System.Exception ex)
             {
@@ -144,14 +144,14 @@ namespace FaceDetect.YunCong
                 }
             }
 
-            return bReult;
+            return bResult;
         }
 
         /// <summary>
         /// Expects JSON with "result" and "info"; on success it also reads "score" and "seq". A
         /// missing field throws, since the indexer yields null before ToString is called.
         /// </summary>
-        public static bool ComareFaceReult(string strInfo, ref int iScore, ref string strError)
+        public static bool CompareFaceResult(string strInfo, ref int iScore, ref string strError)
         {
             bool bResult = false;
             JObject obj = (JObject)JsonConvert.DeserializeObject(strInfo);
