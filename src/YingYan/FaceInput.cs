@@ -1,11 +1,11 @@
 namespace FaceDetect.YingYan
 {
+    /// <summary>
+    /// If serialized with Json.NET, these property names become the JSON keys exactly as
+    /// written, so renaming one changes what the service receives.
+    /// </summary>
     public class FaceInput
     {
-        /// <summary>
-        /// If serialized with Json.NET, these property names become the JSON keys exactly as
-        /// written, so renaming one changes what the service receives.
-        /// </summary>
         private string _userId;
 
         public string userId

@@ -2,12 +2,12 @@ namespace FaceDetect.YunDetect
 {
     //找脸返回参数
 
+    /// <summary>
+    /// Response of a face search. score is kept as text here, unlike FaceCompareRsp where it is
+    /// an int, so parse it before comparing.
+    /// </summary>
     public class FaceFindRes
     {
-        /// <summary>
-        /// Response of a face search. score is kept as text here, unlike FaceCompareRsp where it is
-        /// an int, so parse it before comparing.
-        /// </summary>
         private string _respCode;
 
         public string respCode
